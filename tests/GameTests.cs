@@ -153,7 +153,9 @@ public class GameTests
     public void Job10_QuitAsksFirst()
     {
         Assert.Contains("QuitPanel", Type("OnExitbutton"));
-        Assert.Contains("MainPanel", Type("OnNo"));
+        string[] screen = Type("OnNo");
+        Assert.Contains("MainPanel", screen);
+        Assert.DoesNotContain("QuitPanel", screen);
         Type("OnExitbutton", "OnYes");
         Assert.True(host.Quit);
     }
@@ -210,6 +212,7 @@ public class GameTests
         Assert.Contains("TotalText: $ 358", screen);
         Assert.DoesNotContain("PlayUI", screen);
         Assert.Equal(50358, PlayerPrefs.GetFloat("Cash"));
+        Assert.DoesNotContain("LevelFailedPanel", Type("wait 40"));
     }
 
     [Fact]
