@@ -40,7 +40,6 @@ public class Host
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : "";
-        GameObject player = GameObject.Find("Player");
         if (command == "wait" && words.Length == 2 && float.TryParse(words[1], out float seconds))
         {
             for (float left = seconds; left > 0; left -= FrameTime)
@@ -48,7 +47,7 @@ public class Host
                 PlayerLoop.RunFrame(Math.Min(left, FrameTime));
             }
         }
-        else if (command == "coin" && words.Length <= 2 && player && int.TryParse(words.Length == 2 ? words[1] : "1", out int coins))
+        else if (command == "coin" && words.Length <= 2 && GameObject.Find("Player") is GameObject player && int.TryParse(words.Length == 2 ? words[1] : "1", out int coins))
         {
             for (int i = 0; i < coins; i++)
             {
