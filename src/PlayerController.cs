@@ -200,13 +200,13 @@ public class PlayerController : MonoBehaviour
         {
             PlayerPrefs.SetInt("MissionCheck", PlayerPrefs.GetInt("Level") + 1);
         }
-        // A one-second delay before the result panel; the timer keeps running until the stop
-        // below.
+        // The timer stops at the win, so it cannot run out during the one-second delay before the
+        // result panel.
+        StopCoroutine("TimeLeft");
         yield return new WaitForSeconds(1.0f);
         LevelCompletePanel.SetActive(true);
         Score();
         MainCanvas.transform.Find("PlayUI").gameObject.SetActive(false);
-        StopCoroutine("TimeLeft");
         AudioListener.volume = 1;
 
     }
@@ -218,43 +218,43 @@ public class PlayerController : MonoBehaviour
     void CheckLevelStatus()
     {
 
-        if (PlayerPrefs.GetInt("Level") == 1 && CoinCounter >= 25)
+        if (PlayerPrefs.GetInt("Level") == 1 && CoinCounter == 25)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 2 && CoinCounter >= 33)
+        else if (PlayerPrefs.GetInt("Level") == 2 && CoinCounter == 33)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 3 && CoinCounter >= 45)
+        else if (PlayerPrefs.GetInt("Level") == 3 && CoinCounter == 45)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 4 && CoinCounter >= 33)
+        else if (PlayerPrefs.GetInt("Level") == 4 && CoinCounter == 33)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 5 && CoinCounter >= 40)
+        else if (PlayerPrefs.GetInt("Level") == 5 && CoinCounter == 40)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 6 && CoinCounter >= 80)
+        else if (PlayerPrefs.GetInt("Level") == 6 && CoinCounter == 80)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 7 && CoinCounter >= 80)
+        else if (PlayerPrefs.GetInt("Level") == 7 && CoinCounter == 80)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 8 && CoinCounter >= 65)
+        else if (PlayerPrefs.GetInt("Level") == 8 && CoinCounter == 65)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 9 && CoinCounter >= 50)
+        else if (PlayerPrefs.GetInt("Level") == 9 && CoinCounter == 50)
         {
             StartCoroutine("Complete");
         }
-        else if (PlayerPrefs.GetInt("Level") == 10 && CoinCounter >= 300)
+        else if (PlayerPrefs.GetInt("Level") == 10 && CoinCounter == 300)
         {
             StartCoroutine("Complete");
         }

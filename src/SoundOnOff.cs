@@ -13,22 +13,26 @@ public class SoundOnOff : MonoBehaviour
 
     void Start()
     {
-        AudioListener.pause = false;
-        SoundButton.GetComponent<Image>().sprite = SoundOnSprite;
+        if (PlayerPrefs.GetInt("SoundOnOrOff", 1) == 1)
+        {
+            AudioListener.pause = false;
+            SoundButton.GetComponent<Image>().sprite = SoundOnSprite;
+        }
     }
     /// <summary>
-    /// Awake runs before Start, so whatever Start sets is what remains when the scene begins.
+    /// Awake runs before Start, and both keep the stored choice; sound is on until it is first
+    /// turned off.
     /// </summary>
     private void Awake()
     {
-        if (PlayerPrefs.GetInt("SoundOnOrOff") == 1)
+        if (PlayerPrefs.GetInt("SoundOnOrOff", 1) == 1)
         {    
-            AudioListener.pause = true;
+            AudioListener.pause = false;
             SoundButton.GetComponent<Image>().sprite = SoundOnSprite;
         }
         else
         {
-            AudioListener.pause = false;
+            AudioListener.pause = true;
             SoundButton.GetComponent<Image>().sprite = SoundOffSprite;
         }
 

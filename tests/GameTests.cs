@@ -145,8 +145,11 @@ public class GameTests
         Assert.Equal(0, PlayerPrefs.GetInt("SoundOnOrOff"));
         Assert.Contains("timeScale 1, volume 1, pause False", Type("SoundButton"));
         Assert.Equal(1, PlayerPrefs.GetInt("SoundOnOrOff"));
-        Relaunch("SoundOnOrOff", 0);
-        Assert.Contains("SoundButton [SoundOn]", Type());
+        Type("SoundButton");
+        host = new Host();
+        screen = Type();
+        Assert.Contains("SoundButton [SoundOff]", screen);
+        Assert.Contains("timeScale 1, volume 1, pause True", screen);
     }
 
     [Fact]
@@ -205,13 +208,13 @@ public class GameTests
         Assert.Equal(1, PlayerPrefs.GetInt("MissionCheck"));
         Type("coin");
         Assert.Equal(2, PlayerPrefs.GetInt("MissionCheck"));
-        string[] screen = Type("wait 1");
+        string[] screen = Type("coin", "wait 1");
         Assert.Contains("StarTextbonus: $ 100", screen);
         Assert.Contains("LevelCompBonustext: $ 200", screen);
-        Assert.Contains("TimeBonusText: $ 58", screen);
-        Assert.Contains("TotalText: $ 358", screen);
+        Assert.Contains("TimeBonusText: $ 60", screen);
+        Assert.Contains("TotalText: $ 360", screen);
         Assert.DoesNotContain("PlayUI", screen);
-        Assert.Equal(50358, PlayerPrefs.GetFloat("Cash"));
+        Assert.Equal(50360, PlayerPrefs.GetFloat("Cash"));
         Assert.DoesNotContain("LevelFailedPanel", Type("wait 40"));
     }
 

@@ -35,7 +35,12 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return (int)GetFloat(key, 0);
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return (int)GetFloat(key, defaultValue);
         }
 
         public static void SetInt(string key, int value)
