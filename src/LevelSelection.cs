@@ -129,11 +129,11 @@ public class LevelSelection : MonoBehaviour
         CurrentCash = CurrentCash + point;
         PlayerPrefs.SetFloat("Cash", CurrentCash);
         CashText.text = PlayerPrefs.GetFloat("Cash", 0).ToString();
-        InAppPanel.gameObject.SetActive(false);
+        InAppPanel.SetActive(false);
     }
     public void OnRewardedPanelOff()
     {
-        InAppPanel.gameObject.SetActive(false);
+        InAppPanel.SetActive(false);
     }
     public void OnPlaybutton()
     {
