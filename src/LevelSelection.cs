@@ -432,11 +432,11 @@ public class LevelSelection : MonoBehaviour
         NoCoinsPanel.SetActive(false);
     }
     /// <summary>
-    /// l is the 1-based level number that PlayerController reads from "Level".
+    /// level is the 1-based level number that PlayerController reads from "Level".
     /// </summary>
-    public void OnLevelSelect(int l)
+    public void OnLevelSelect(int level)
     {
-        PlayerPrefs.SetInt("Level", l);
+        PlayerPrefs.SetInt("Level", level);
         StartCoroutine("Loadding");
     }
     /// <summary>
