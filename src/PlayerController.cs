@@ -353,9 +353,9 @@ public class PlayerController : MonoBehaviour
         float Complete = 200f;
         float TimeBonus = time * 2;
 
-        StarTextbonus.text = "$ 100";
+        StarTextbonus.text = "$ " + Star;
         TimeBonusText.text = "$ " + TimeBonus.ToString();
-        LevelCompBonustext.text = "$ 200";
+        LevelCompBonustext.text = "$ " + Complete;
         float Total = Star + TimeBonus + Complete;
         TotalText.text = "$ " + Total;
         float CurrentCash = PlayerPrefs.GetFloat("Cash", 0);
