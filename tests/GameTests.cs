@@ -3,8 +3,8 @@ using UnityEngine;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, then the rules they rest on. Each test starts the game as a fresh
-/// install, with a preferences file of its own, and plays it through the start's scenes and input.
+/// One test a job that the game offers, then the rules they rest on. Each test starts the game as a
+/// fresh install, with a preferences file of its own, and plays it through the start's scenes and input.
 /// </summary>
 public class GameTests
 {
@@ -42,14 +42,14 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_MenuOpensWithTheFirstLaunchGrant()
+    public void MenuOpensWithTheFirstLaunchGrant()
     {
         Assert.Contains("MainPanel", Type());
         Assert.Contains("CashText: 50000", Type("OnPlaybutton"));
     }
 
     [Fact]
-    public void Job02_RewardedCashAddsOnlyWhenTaken()
+    public void RewardedCashAddsOnlyWhenTaken()
     {
         Assert.Contains("InAppPanel", Type("OnPlaybutton", "OnInappPanel"));
         string[] screen = Type("OnRewardedButton");
@@ -61,7 +61,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_VehicleScreenTurnsTheTurntable()
+    public void VehicleScreenTurnsTheTurntable()
     {
         string[] screen = Type("OnPlaybutton");
         Assert.Contains("CarSelectionPanel", screen);
@@ -73,7 +73,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_BrowseCyclesThroughOwnedVehicles()
+    public void BrowseCyclesThroughOwnedVehicles()
     {
         foreach (string flag in new[] { "Bees", "Tees", "Chalees", "Pachas" })
         {
@@ -89,7 +89,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_BuyingUnlocksTheVehicle()
+    public void BuyingUnlocksTheVehicle()
     {
         string[] screen = Type("OnPlaybutton", "NextButton");
         Assert.Contains("BessHazar: 5000", screen);
@@ -104,7 +104,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job06_ChoosingStoresTheVehicle()
+    public void ChoosingStoresTheVehicle()
     {
         Relaunch("Bees", 1);
         string[] screen = Type("OnPlaybutton", "NextButton", "OnClickCarSelect");
@@ -115,7 +115,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_OpenLevelLoadsGamePlayAfterEightSeconds()
+    public void OpenLevelLoadsGamePlayAfterEightSeconds()
     {
         Assert.Contains("LoadingPanel", Type("OnPlaybutton", "OnClickCarSelect", "Level1", "wait 7.9"));
         Assert.Equal(1, PlayerPrefs.GetInt("Level"));
@@ -123,7 +123,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_SettingsStoreTheChosenControl()
+    public void SettingsStoreTheChosenControl()
     {
         Assert.Contains("Steering", Type("OnSettingPanelOnbutton"));
         Assert.Contains("Touch", Type("OnControlSelect"));
@@ -136,7 +136,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_SoundButtonFlipsThePause()
+    public void SoundButtonFlipsThePause()
     {
         Assert.Contains("SoundButton [SoundOn]", Type());
         string[] screen = Type("SoundButton");
@@ -153,7 +153,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_QuitAsksFirst()
+    public void QuitAsksFirst()
     {
         Assert.Contains("QuitPanel", Type("OnExitbutton"));
         string[] screen = Type("OnNo");
@@ -164,7 +164,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_StoreLinksOpen()
+    public void StoreLinksOpen()
     {
         Type("OnMoreByDev", "RateUs");
         Assert.Contains("OpenURL https://play.google.com/store/apps/dev?id=", printed.ToString());
@@ -172,7 +172,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_LevelStartsAtItsPositionWithItsBanner()
+    public void LevelStartsAtItsPositionWithItsBanner()
     {
         Relaunch("MissionCheck", 5);
         string[] screen = Play(5);
@@ -186,7 +186,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_CountdownFailsTheLevelAtZero()
+    public void CountdownFailsTheLevelAtZero()
     {
         Relaunch("MissionCheck", 3);
         Play(3);
@@ -201,7 +201,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_TargetOfCoinsWinsAndPays()
+    public void TargetOfCoinsWinsAndPays()
     {
         Play(1);
         Assert.Contains("CoinCounterText: 24", Type("wait 13.5", "coin 24"));
@@ -219,7 +219,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_NextLevelOpensTheLevelListOnce()
+    public void NextLevelOpensTheLevelListOnce()
     {
         Play(1);
         Type("wait 3", "coin 25", "wait 1");
@@ -234,7 +234,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_LoadingRestoresTimeAfterAFailureThenOpensTheMenu()
+    public void LoadingRestoresTimeAfterAFailureThenOpensTheMenu()
     {
         Play(1);
         Type("wait 43", "OnHome");
